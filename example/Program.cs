@@ -1,5 +1,4 @@
-// Stand-in for the Windows Installer: "install FOLDER" hands the custom action its targetdir and
-// calls Install, "uninstall" calls Uninstall.
+// Stand-in for the Windows Installer: it hands the custom action its targetdir and runs it.
 using System.Collections;
 using System.Configuration.Install;
 
