@@ -40,9 +40,9 @@ namespace Archangel.SetupCustomAction {
 		private string GetPathWithoutArchangelCloak() {
 				string installPath = Environment.GetEnvironmentVariable(ARCHANGEL_CLOAK, EnvironmentVariableTarget.Machine);
 				string path = Environment.GetEnvironmentVariable("path", EnvironmentVariableTarget.Machine);
-				// Only an entry preceded by ';' matches; the removed length covers the folder plus
+				// Only a whole entry preceded by ';' matches; the removed length covers the folder plus
 				// that separator.
-				int index = string.IsNullOrEmpty(installPath) ? -1 : path.IndexOf(";" + installPath);
+				int index = string.IsNullOrEmpty(installPath) ? -1 : (path + ";").IndexOf(";" + installPath + ";");
 				if (index > -1) {
 					path = path.Remove(index, installPath.Length + 1);
 				}

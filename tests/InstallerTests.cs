@@ -36,9 +36,9 @@ namespace Archangel.SetupCustomAction.Tests {
 
 		[Fact]
 		public void UninstallRemovesFolderAndVariable() {
-			Machine(@"C:\Windows;/opt/Archangel;C:\Tools", "/opt/Archangel").Uninstall(null);
+			Machine(@"C:\Windows;/opt/Archangel2;/opt/Archangel;C:\Tools", "/opt/Archangel").Uninstall(null);
 			Assert.Null(Read("ArchangelCloak"));
-			Assert.Equal(@"C:\Windows;C:\Tools", Read("path"));
+			Assert.Equal(@"C:\Windows;/opt/Archangel2;C:\Tools", Read("path"));
 		}
 
 		[Fact]
